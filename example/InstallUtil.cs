@@ -1,6 +1,4 @@
-// The host's part of a setup's custom action, since Mono's installutil.exe gives an installer no
-// Context and calls no After hook: loads the assembly, creates each [RunInstaller(true)] type,
-// sets Context.Parameters["assemblypath"] and calls OnAfterInstall, or OnAfterUninstall with /u.
+// The host's part of a setup's custom action, which Mono's installutil.exe lacks (README.md).
 using System;
 using System.Collections;
 using System.ComponentModel;

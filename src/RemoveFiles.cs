@@ -20,13 +20,22 @@ namespace RemoveFilesCustomAction
             foreach (var subdir in subdirs)
             {
                 // Every immediate subfolder of the install folder is removed recursively, whatever
-                // it holds; a folder that is locked or denies access throws and stops the loop,
-                // leaving the launcher file in place.
-                Directory.Delete(Path.Combine(subdir), true);
+                // it holds; a folder that is locked or denies access is left and the loop goes on.
+                try
+                {
+                    Directory.Delete(Path.Combine(subdir), true);
+                }
+                catch (IOException) { }
+                catch (System.UnauthorizedAccessException) { }
             }
             // File.Delete does not throw when the launcher is already gone, so a repeated
             // uninstall succeeds here.
-            File.Delete(Path.Combine(directoryPath, launcher_name));
+            try
+            {
+                File.Delete(Path.Combine(directoryPath, launcher_name));
+            }
+            catch (IOException) { }
+            catch (System.UnauthorizedAccessException) { }
         }
 
         protected override void OnAfterInstall(System.Collections.IDictionary savedState)
