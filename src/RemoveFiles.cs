@@ -14,7 +14,6 @@ namespace RemoveFilesCustomAction
         protected override void OnAfterUninstall(System.Collections.IDictionary savedState)
         {
             string directoryPath = Path.GetDirectoryName(Context.Parameters["assemblyPath"]);
-            DirectoryInfo di = new DirectoryInfo(directoryPath);
 
             string[] subdirs = Directory.GetDirectories(directoryPath);
             foreach (var subdir in subdirs)
