@@ -22,7 +22,7 @@ namespace RemoveFilesCustomAction
                 // it holds; a folder that is locked or denies access is left and the loop goes on.
                 try
                 {
-                    Directory.Delete(Path.Combine(subdir), true);
+                    Directory.Delete(subdir, true);
                 }
                 catch (IOException) { }
                 catch (System.UnauthorizedAccessException) { }
